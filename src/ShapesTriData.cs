@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public partial class ShapesTriData
+{
+    /// <summary>
+    /// Explicit parameterless constructor, so instances can be created with no arguments.
+    /// </summary>
+    public ShapesTriData()
+    {
+
+    }
+}
