@@ -74,6 +74,7 @@ public class AppLoader : MonoBehaviour {
 					// shows the menu.
 					ShapesOrganizer.InitOrganizers();
 					InitSounds();
+					LostShapesOrganizer.InitializeSets();
 					InitWorldManager();
 					InitPanels();
 				} 

@@ -192,7 +192,7 @@ public class InlayGamePanel : MonoBehaviour
         currentShape.SetShapeDescriptor(shapeDesc);        
         currentShape.name = shapeDesc.shapeName;
         currentShape.transform.parent = transform;
-        currentShape.GenerateVisualShape();
+        currentShape.GenerateVisualShape(true);
         
         backCreator.setMaterial(WorldManager.getFrameMaterial(currentShape.figureConstruct));
         backCreator.CreateFigureMesh(shapeDesc, true);
@@ -266,7 +266,7 @@ public class InlayGamePanel : MonoBehaviour
 	{
 		if (selectedBlock != null)
 		{
-			selectedBlock.RotateBlock();
+			selectedBlock.RotateBlock(true);
 			Sounds.Get().PlaySound(2);
 		}
 	}
@@ -354,7 +354,7 @@ public class InlayGamePanel : MonoBehaviour
 		if (occElements.Count > 0)
 		{
 			selectedBlock.transform.Translate(outputVector, Space.World);
-			selectedBlock.PlaceBlock(currentFigure, occElements);
+			selectedBlock.PlaceBlock(currentFigure, occElements, true);
 			placeParticles.transform.position = selectedBlock.transform.position + 5F * Vector3.back;
             if (placeParticles.isPlaying)
                 placeParticles.Stop();

@@ -60,7 +60,7 @@ public class MeshCreator : MonoBehaviour
             // Each construct is fanned from vertex 0 in the order 2,1,0, then 3,2,0, and so on.
             // The winding decides which side faces the camera, so reordering it can flip the faces
             // out of view. A construct not listed here adds no vertices.
-            if (shapeDesc.figureConstruct == ShapeFigure.FigureConstruct.Triangle)
+            if (shapeDesc.figureConstruct == ShapeFigure.FigureConstruct.TriDefault)
             {
                 vertexList1.Add(GetVertexPos(pointList[i], 2, scale));
                 vertexList1.Add(GetVertexPos(pointList[i], 1, scale));

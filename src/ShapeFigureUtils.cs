@@ -22,7 +22,7 @@ public class ShapeFigureUtils
   /// </summary>
   public static int GetHintMaxRotate(ShapeFigure.FigureConstruct construct)
   {
-    if (construct == ShapeFigure.FigureConstruct.Triangle)
+    if (construct == ShapeFigure.FigureConstruct.TriDefault)
       return 6;
     if (construct == ShapeFigure.FigureConstruct.Hex)
       return 6;
@@ -38,7 +38,7 @@ public class ShapeFigureUtils
   /// </summary>
   public static ShapeElement.ShapeType getShapeType(ShapeFigure.FigureConstruct construct)
   {
-    if (construct == ShapeFigure.FigureConstruct.Triangle)
+    if (construct == ShapeFigure.FigureConstruct.TriDefault)
       return ShapeElement.ShapeType.TRI_DEFAULT;
     if (construct == ShapeFigure.FigureConstruct.Hex)
       return ShapeElement.ShapeType.HEX;
@@ -109,7 +109,7 @@ public class ShapeFigureUtils
     }
     for (int index = 0; index < pointList.Count; ++index)
       numArray[num2 + pointList[index].y, num2 + pointList[index].x] = pointList[index].r;
-    if (figureConstruct == ShapeFigure.FigureConstruct.Triangle)
+    if (figureConstruct == ShapeFigure.FigureConstruct.TriDefault)
     {
       // The triangle patterns are 2 rows by 3 columns, checked against table rows 1 and 0 in that
       // order. The loop stops 3 short of the edge so that +1 and +2 stay inside the grid.

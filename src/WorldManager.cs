@@ -168,8 +168,8 @@ public class WorldManager : MonoBehaviour {
 
     public static void SetDistribution(ShapeFigure.FigureConstruct construct)
     {
-        
-            
+        // The construct values follow the stage indices, as GetConstructForStage maps them.
+        PlayerPrefs.SetInt(STAGE_KEY, (int) construct);
     } 
 
     public static string GetStageName(LostShapes.LostShapeStage stage)
