@@ -9,4 +9,7 @@ public partial class ShapesHexData
     {
         
     }
+
+    public static string[] HEX_DATA = {
+    };
 }

@@ -9,4 +9,10 @@ public partial class ShapesTriData
     {
 
     }
+
+    public static string[] TRI_DATA = {
+    };
+
+    public static int[] SHAPE_LIST = {
+    };
 }

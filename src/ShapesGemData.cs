@@ -1,0 +1,5 @@
+public class ShapesGemData
+{
+    public static string[] GEM_DATA = {
+    };
+}

@@ -1,0 +1,5 @@
+public class ShapesSqrData
+{
+    public static string[] SQR_DATA = {
+    };
+}
