@@ -55,6 +55,7 @@ public class PanelRulesTests {
 		Assert.False(ads.CheckPlayAd());
 		Frames(60 * 5);
 		Assert.True(ads.CheckPlayAd());
+		Assert.Equal(2, PlayerPrefs.GetInt("ad_counter"));
 	}
 
 	[Fact]
@@ -87,14 +88,19 @@ public class PanelRulesTests {
 			music.Stop();
 		}
 		Assert.Equal(new HashSet<string> { "day1", "moonlight1", "peaceful1" }, seen);
-		// A range that leaves the track out fades it out, then the new one in.
+		// A range that holds the track keeps it; one above or below it fades it out, then the new one in.
 		while (!music.isPlaying) Frames(1);
-		sounds.PlayMusic(4, 4);
+		sounds.PlayMusic(0, 4);
 		Frames(1);
-		Assert.True(music.volume < 0.35f);
-		Frames(60);
-		Assert.Equal("venus1", music.clip.name);
-		Assert.True(music.isPlaying);
 		Assert.Equal(0.35f, music.volume, 4);
+		foreach ((int idx, string name) in new[] { (4, "venus1"), (0, "exhale1") }) {
+			sounds.PlayMusic(idx, idx);
+			Frames(1);
+			Assert.True(music.volume < 0.35f);
+			Frames(60);
+			Assert.Equal(name, music.clip.name);
+			Assert.True(music.isPlaying);
+			Assert.Equal(0.35f, music.volume, 4);
+		}
 	}
 }
