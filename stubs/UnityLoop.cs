@@ -35,7 +35,7 @@ namespace UnityEngine {
 			Input.EndFrame();
 		}
 
-		/// <summary>Empties the scene and resets Resources, Time, Input, PlayerPrefs and the quit flag.</summary>
+		/// <summary>Empties the scene and resets Resources, Time, Input, PlayerPrefs, the platform and the quit flag.</summary>
 		public static void Reset() {
 			foreach (GameObject g in roots.ToArray()) DestroyNow(g);
 			roots.Clear();
@@ -45,6 +45,7 @@ namespace UnityEngine {
 			Input.Reset();
 			PlayerPrefs.UseFile(null);
 			Application.quitRequested = false;
+			Application.platform = RuntimePlatform.WindowsPlayer;
 		}
 
 		static void CollectLive(GameObject g, List<MonoBehaviour> live) {
