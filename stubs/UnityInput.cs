@@ -57,7 +57,6 @@ namespace UnityEngine {
 			if (i < 0) touchList.Add(t); else touchList[i] = t;
 		}
 
-		public static void RemoveTouch(int fingerId) { touchList.RemoveAll(o => o.fingerId == fingerId); }
 		public static void PressKey(KeyCode k) { keysDown.Add(k); }
 		public static void SetScroll(float v) { scroll = v; }
 

@@ -37,10 +37,8 @@ namespace UnityEngine {
 		public static float GetFloat(string key, float defaultValue = 0f) => values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
 		public static void SetInt(string key, int value) { values[key] = value; Save(); }
 		public static void SetFloat(string key, float value) { values[key] = value; Save(); }
-		public static bool HasKey(string key) => values.ContainsKey(key);
-		public static void DeleteAll() { values.Clear(); Save(); }
 
-		public static void Save() {
+		static void Save() {
 			if (file == null) return;
 			List<string> lines = new List<string>();
 			foreach (KeyValuePair<string, object> kv in values)
