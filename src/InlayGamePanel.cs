@@ -634,6 +634,7 @@ public class InlayGamePanel : MonoBehaviour
 		LostShapes.GetInstance().inlayLevelPause.gameObject.SetActive(false);
 		paused = false;
 		ShowPanel();
+		UpdateGems();
 	}
 
 

@@ -279,16 +279,18 @@ public class JobTests : Play {
 
 	[Fact]
 	public void PauseResumesRetriesOrLeavesAndAFailedLevelOffersRetryAndMenu() {
-		Game(4);
+		Game(3);
 		Run("click Pause| frames 30");
 		Assert.True(Active("InlayLevelPause(Clone)"));
-		float x = X("block1(Clone)");
+		float x = X("block3(Clone)");
 		Run("frames 30");
-		Assert.Equal(x, X("block1(Clone)"));
+		Assert.Equal(x, X("block3(Clone)"));
 		Run("click Resume| frames 30");
 		Assert.False(Active("InlayLevelPause(Clone)"));
-		Assert.True(X("block1(Clone)") < x);
-		Place("block1(Clone)");
+		Assert.True(X("block3(Clone)") < x);
+		Place("block3(Clone)");
+		Run("click Pause| click Resume| frames 30");
+		Assert.Equal((true, true, false), (Active("GamePanel/Gem1"), Active("GamePanel/Gem2"), Active("GamePanel/Gem3")));
 		Run("click Pause| click Retry| frames 40");
 		Assert.False(Active("InlayLevelPause(Clone)"));
 		Assert.Equal(0, Panel.currentPoints);
