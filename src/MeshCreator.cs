@@ -107,9 +107,7 @@ public class MeshCreator : MonoBehaviour
         vertexList2.Clear();
         for (int i = 0; i < frameList.Count; i++)
         {
-            // Border quads are only emitted for r below 100, but GetBorderUv adds six UVs for
-            // every frame point. If any frame point has r of 100 or more, the UV count exceeds the
-            // vertex count and the two lists fall out of step.
+            // Border quads are only emitted for r below 100; GetBorderUv skips the same points.
             if (frameList[i].r < 100)
             {
                 Vector2 offset = ShapeFramePatterns.GetOffset(shapeDesc.figureConstruct);
@@ -251,6 +249,11 @@ public class MeshCreator : MonoBehaviour
         List<Vector2> uvList = new List<Vector2>();
         for (int i = 0; i < pointList.Count; i++)
         {
+            // Like the border quads, points with r of 100 or more get no UVs.
+            if (pointList[i].r >= 100)
+            {
+                continue;
+            }
             Vector2[] borderFrame = ShapeFramePatterns.GetBorderFrame(construct, pointList[i].r);
             // The corner order matches the border quad vertices: (-1,-1), (-1,1), (1,1), (-1,-1),
             // (1,1), (1,-1).

@@ -37,8 +37,7 @@ public class SceneCustomizer : MonoBehaviour
 
     public void SetBlue()
     {
-        // The blue channel is divided by 215, not 255, so it comes out above 1.
-        sky.color = new Color(162f/ 255f, 215f / 255f, 233f / 215f);
+        sky.color = new Color(162f/ 255f, 215f / 255f, 233f / 255f);
         // The true argument includes inactive children, so cloud sprites that are currently hidden
         // are recoloured too.
         tk2dBaseSprite[] sprites = clouds1.GetComponentsInChildren<tk2dBaseSprite>(true);
@@ -57,8 +56,7 @@ public class SceneCustomizer : MonoBehaviour
 
     public void SetOrange()
     {
-        // The blue channel here is also divided by 215.
-        sky.color = new Color(228f/255f, 125f/255f, 38f/215f);
+        sky.color = new Color(228f/255f, 125f/255f, 38f/255f);
         tk2dBaseSprite[] sprites = clouds1.GetComponentsInChildren<tk2dBaseSprite>(true);
         foreach (tk2dBaseSprite sp in sprites)
         {

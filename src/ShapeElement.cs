@@ -87,7 +87,7 @@ public class ShapeElement : MonoBehaviour {
 
 		transform.localRotation = Quaternion.identity;
 		// For TRI_45 (4 steps) rotationId 1 gives 90 degrees.
-		float angle = 360f * rotationId/ShapeElementUtils.GetMaxRotation(shapeType);
+		float angle = ShapeElementUtils.GetAngleRotation(shapeType, rotationId);
 		transform.Rotate(Vector3.back, angle);
 	}
 

@@ -409,9 +409,9 @@ public class JobTests : Play {
 		Run("call AppDistro AppDistro setWorldConstruct Square| frames 1");
 		Assert.Equal(2, PlayerPrefs.GetInt("inlay_stage"));
 		Run("call SceneryTri(Clone) SceneCustomizer setBlue true| frames 1");
-		Assert.Equal(new Color(162f / 255f, 215f / 255f, 233f / 215f), Find("Sky").GetComponent<tk2dSprite>().color);
+		Assert.Equal(new Color(162f / 255f, 215f / 255f, 233f / 255f), Find("Sky").GetComponent<tk2dSprite>().color);
 		Run("call SceneryTri(Clone) SceneCustomizer setOrange true| frames 1");
-		Assert.Equal(new Color(228f / 255f, 125f / 255f, 38f / 215f), Find("Sky").GetComponent<tk2dSprite>().color);
+		Assert.Equal(new Color(228f / 255f, 125f / 255f, 38f / 255f), Find("Sky").GetComponent<tk2dSprite>().color);
 	}
 
 	[Fact]

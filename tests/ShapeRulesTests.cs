@@ -1,4 +1,5 @@
-// Rules of the figure's cells: the frame pieces of ShapeFigureUtils.GetFrameManifest and ShapeElement.CollisionCheck.
+// Rules of the figure's cells: the frame pieces of ShapeFigureUtils.GetFrameManifest, the figure mesh,
+// ShapeElement.CollisionCheck and RotateElement.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -64,5 +65,27 @@ public class ShapeRulesTests {
 		el.vertex = new[] { new Vector2(0, 0), new Vector2(2, 0), new Vector2(2, 1), new Vector2(1, 1), new Vector2(1, 2), new Vector2(0, 2) };
 		Assert.False(el.CollisionCheck(new Vector3(6.5f, 1.5f, 0f)));
 		Assert.True(el.CollisionCheck(new Vector3(5.5f, 1.5f, 0f)));
+	}
+
+	[Fact]
+	public void FigureMeshGivesNoBorderUvsToFramePointsFrom100() {
+		Engine.Reset();
+		ShapeDescriptor desc = new ShapeDescriptor();
+		desc.ParseData("s Square DATA 1 0 0 0 END", "s Square FRAME 0 0 1 1 0 100 END");
+		MeshCreator creator = new GameObject("back").AddComponent<MeshCreator>();
+		creator.CreateFigureMesh(desc, true);
+		Mesh mesh = creator.GetComponent<MeshFilter>().mesh;
+		Assert.Equal(12, mesh.vertices.Length);  // a cell's two triangles and one border quad
+		Assert.Equal(mesh.vertices.Length, mesh.uv.Length);
+	}
+
+	[Fact]
+	public void RotateElementTurnsAWideSquareAQuarterAStep() {
+		Engine.Reset();
+		ShapeElement el = new GameObject("el").AddComponent<ShapeElement>();
+		el.shapeType = ShapeElement.ShapeType.SQUARE_WIDE;
+		el.RotateElement();
+		Assert.Equal(1, el.rotationId);
+		Assert.True(el.transform.TransformPoint(Vector3.right) == Vector3.down);
 	}
 }
