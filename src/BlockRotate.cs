@@ -19,10 +19,10 @@ public class BlockRotate : MonoBehaviour
 
   private void Update()
   {
-    if ((double) this.delay > 0.0)
+    if (this.delay > 0f)
     {
       this.delay -= Time.deltaTime;
-      if ((double) this.delay > 0.0)
+      if (this.delay > 0f)
         return;
       this.rotateAngle = 0.0f;
     }
@@ -30,15 +30,15 @@ public class BlockRotate : MonoBehaviour
     {
       // Spins at 100 degrees per second. After a full turn the rotation resets to its start and a
       // new delay is drawn.
-      float num = 100f * Time.deltaTime;
-      this.rotateAngle += num;
-      if ((double) this.rotateAngle >= 360.0)
+      float angle = 100f * Time.deltaTime;
+      this.rotateAngle += angle;
+      if (this.rotateAngle >= 360f)
       {
         this.transform.localRotation = this.startRotation;
         this.SetDelay();
       }
       else
-        this.transform.Rotate(Vector3.up, num, Space.Self);
+        this.transform.Rotate(Vector3.up, angle, Space.Self);
     }
   }
 

@@ -24,15 +24,15 @@ public class EffectExplode : MonoBehaviour
     // frame and not scaled by deltaTime.
     this.startVector.y -= Time.deltaTime * 1f;
     this.transform.Translate(this.startVector, Space.World);
-    float num = (Time.time - this.startTime) / EffectExplode.TIME_DURATION;
-    if ((double) num <= 1.0)
+    float progress = (Time.time - this.startTime) / EffectExplode.TIME_DURATION;
+    if (progress <= 1f)
     {
       foreach (tk2dBaseSprite baseSprite in this.baseSprites)
-        baseSprite.color = new Color(1f, 1f, 1f, 1f - num);
+        baseSprite.color = new Color(1f, 1f, 1f, 1f - progress);
     }
     else
     {
-      num = 1f;
+      progress = 1f;
       this.enabled = false;
       this.gameObject.SetActive(false);
     }
@@ -56,11 +56,11 @@ public class EffectExplode : MonoBehaviour
     {
       foreach (ShapeBlock shapeBlock in shapeBlocks)
       {
-        if ((Object) shapeBlock.gameObject.GetComponent<EffectExplode>() == (Object) null)
+        if (shapeBlock.gameObject.GetComponent<EffectExplode>() == null)
           shapeBlock.gameObject.AddComponent<EffectExplode>();
         foreach (ShapeElement occupiedElement in shapeBlock.occupiedElements)
         {
-          if ((Object) occupiedElement.gameObject.GetComponent<EffectExplode>() == (Object) null)
+          if (occupiedElement.gameObject.GetComponent<EffectExplode>() == null)
             occupiedElement.gameObject.AddComponent<EffectExplode>();
         }
         blockExposion += shapeBlock.blockPoints;
@@ -68,7 +68,7 @@ public class EffectExplode : MonoBehaviour
       selectedBlock.gameObject.AddComponent<EffectExplode>();
       foreach (ShapeElement selectedElement in selectedElements)
       {
-        if ((Object) selectedElement.gameObject.GetComponent<EffectExplode>() == (Object) null)
+        if (selectedElement.gameObject.GetComponent<EffectExplode>() == null)
           selectedElement.gameObject.AddComponent<EffectExplode>();
       }
       blockExposion += selectedBlock.blockPoints;
@@ -84,7 +84,7 @@ public class EffectExplode : MonoBehaviour
     foreach (ShapeElement selectedElement in selectedElements)
     {
       // Blocks already carrying EffectExplode are skipped, so nothing explodes or scores twice.
-      if ((Object) selectedElement.occupyBlock != (Object) null && !shapeBlocks.Contains(selectedElement.occupyBlock) && (Object) selectedElement.GetComponent<EffectExplode>() == (Object) null)
+      if (selectedElement.occupyBlock != null && !shapeBlocks.Contains(selectedElement.occupyBlock) && selectedElement.GetComponent<EffectExplode>() == null)
         shapeBlocks.Add(selectedElement.occupyBlock);
     }
     return shapeBlocks;
@@ -103,7 +103,7 @@ public class EffectExplode : MonoBehaviour
         // Neighbours must have a different rotationId. Same-row cells one apart in x count. In the
         // same column, the cell one below counts for rotationId 0 and the cell one above for
         // rotationId 1.
-        if (selectedElement.rotationId != shapeElement.rotationId && (Object) shapeElement.occupyBlock != (Object) null && (Object) shapeElement.occupyBlock != (Object) selectedBlock && (Object) shapeElement.occupyBlock.GetComponent<EffectExplode>() == (Object) null && (selectedElement.yPos == shapeElement.yPos && Mathf.Abs(selectedElement.xPos - shapeElement.xPos) == 1 || selectedElement.xPos == shapeElement.xPos && (selectedElement.yPos - shapeElement.yPos == 1 && selectedElement.rotationId == 0 || selectedElement.yPos - shapeElement.yPos == -1 && selectedElement.rotationId == 1)))
+        if (selectedElement.rotationId != shapeElement.rotationId && shapeElement.occupyBlock != null && shapeElement.occupyBlock != selectedBlock && shapeElement.occupyBlock.GetComponent<EffectExplode>() == null && (selectedElement.yPos == shapeElement.yPos && Mathf.Abs(selectedElement.xPos - shapeElement.xPos) == 1 || selectedElement.xPos == shapeElement.xPos && (selectedElement.yPos - shapeElement.yPos == 1 && selectedElement.rotationId == 0 || selectedElement.yPos - shapeElement.yPos == -1 && selectedElement.rotationId == 1)))
           occupiedNeighbours.Add(shapeElement);
       }
     }

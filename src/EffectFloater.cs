@@ -12,8 +12,8 @@ public class EffectFloater : MonoBehaviour
   {
     this.startPosition = this.transform.localPosition;
     this.starTime = Time.time;
-    float num = 0.5f;
-    this.moveVector = new Vector3(Random.Range(-num, num), Random.Range(-num, num), 0.0f);
+    float maxDrift = 0.5f;
+    this.moveVector = new Vector3(Random.Range(-maxDrift, maxDrift), Random.Range(-maxDrift, maxDrift), 0.0f);
   }
 
   private void Update()
@@ -22,16 +22,16 @@ public class EffectFloater : MonoBehaviour
     if ((double) Time.time - (double) this.starTime > 2.0)
     {
       this.starTime = Time.time;
-      double num = 0.5;
-      this.moveVector = new Vector3(Random.Range(-(float) num, (float) num), Random.Range(-(float) num, (float) num), 0.0f);
+      float maxDrift = 0.5f;
+      this.moveVector = new Vector3(Random.Range(-maxDrift, maxDrift), Random.Range(-maxDrift, maxDrift), 0.0f);
     }
     this.transform.Translate(Time.deltaTime * this.moveVector);
     // Bounces only when the object is outside the border and still moving outward, which avoids
     // flipping back and forth. The x limit is absolute ±4, while the y limit is ±2 around the
     // start height.
-    if ((double) this.transform.localPosition.x > (double) this.xborder && (double) this.moveVector.x > 0.0 || (double) this.transform.localPosition.x < -(double) this.xborder && (double) this.moveVector.x < 0.0)
+    if (this.transform.localPosition.x > this.xborder && this.moveVector.x > 0f || this.transform.localPosition.x < -this.xborder && this.moveVector.x < 0f)
       this.moveVector.x *= -1f;
-    if ((double) this.transform.localPosition.y > (double) this.yborder + (double) this.startPosition.y && (double) this.moveVector.y > 0.0 || (double) this.transform.localPosition.y < -(double) this.yborder + (double) this.startPosition.y && (double) this.moveVector.y < 0.0)
+    if (this.transform.localPosition.y > this.yborder + this.startPosition.y && this.moveVector.y > 0f || this.transform.localPosition.y < -this.yborder + this.startPosition.y && this.moveVector.y < 0f)
       this.moveVector.y *= -1f;
   }
 }

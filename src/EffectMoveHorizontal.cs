@@ -15,9 +15,9 @@ public class EffectMoveHorizontal : MonoBehaviour
   private void Update()
   {
     this.transform.Translate(Time.deltaTime * this.moveVector);
-    if ((double) this.transform.localPosition.x <= (double) this.xborder || (double) this.moveVector.x <= 0.0)
+    if (this.transform.localPosition.x <= this.xborder || this.moveVector.x <= 0f)
     {
-      if ((double) this.transform.localPosition.x >= -(double) this.xborder || (double) this.moveVector.x >= 0.0)
+      if (this.transform.localPosition.x >= -this.xborder || this.moveVector.x >= 0f)
         return;
     }
     this.moveVector.x *= -1f;

@@ -17,19 +17,19 @@ public class EffectRotateVanish : MonoBehaviour
   /// </summary>
   private void Update()
   {
-    float num = (Time.time - this.startTime) / EffectRotateVanish.TIME_DURATION;
-    if ((double) num <= 1.0)
+    float progress = (Time.time - this.startTime) / EffectRotateVanish.TIME_DURATION;
+    if (progress <= 1f)
     {
       foreach (tk2dBaseSprite baseSprite in this.baseSprites)
-        baseSprite.color = new Color(1f, 1f, 1f, 1f - num);
+        baseSprite.color = new Color(1f, 1f, 1f, 1f - progress);
       this.transform.Rotate(Vector3.up, 550f * Time.deltaTime, Space.World);
     }
     else
     {
-      num = 1f;
+      progress = 1f;
       this.enabled = false;
       this.gameObject.SetActive(false);
-      Object.Destroy((Object) this.gameObject);
+      Object.Destroy(this.gameObject);
     }
   }
 }

@@ -17,15 +17,15 @@ public class EffectVanish : MonoBehaviour
   /// </summary>
   private void Update()
   {
-    float num = (Time.time - this.startTime) / EffectVanish.TIME_DURATION;
-    if ((double) num <= 1.0)
+    float progress = (Time.time - this.startTime) / EffectVanish.TIME_DURATION;
+    if (progress <= 1f)
     {
       foreach (tk2dBaseSprite baseSprite in this.baseSprites)
-        baseSprite.color = new Color(1f, 1f, 1f, 1f - num);
+        baseSprite.color = new Color(1f, 1f, 1f, 1f - progress);
     }
     else
     {
-      num = 1f;
+      progress = 1f;
       this.enabled = false;
       this.gameObject.SetActive(false);
     }

@@ -19,24 +19,24 @@ public class SpeedButton : MonoBehaviour
   {
     if (this.fastMode.gameObject.activeInHierarchy)
     {
-      if ((double) this.tri1.transform.localPosition.x != -1.0)
+      if (this.tri1.transform.localPosition.x != -1f)
       {
         // The sign of the remaining distance sets the direction. When it flips, the triangle has
         // overshot and is snapped onto the target.
-        float num = Mathf.Sign(this.tri1.transform.localPosition.x - -1f);
-        this.tri1.transform.Translate(7f * num * Time.deltaTime * Vector3.left, Space.Self);
-        if ((double) Mathf.Sign(this.tri1.transform.localPosition.x - -1f) != (double) num)
+        float direction = Mathf.Sign(this.tri1.transform.localPosition.x - -1f);
+        this.tri1.transform.Translate(7f * direction * Time.deltaTime * Vector3.left, Space.Self);
+        if (Mathf.Sign(this.tri1.transform.localPosition.x - -1f) != direction)
         {
           Vector3 localPosition = this.tri1.transform.localPosition;
           localPosition.x = -1f;
           this.tri1.transform.localPosition = localPosition;
         }
       }
-      if ((double) this.tri2.transform.localPosition.x != 1.0)
+      if (this.tri2.transform.localPosition.x != 1f)
       {
-        float num = Mathf.Sign(this.tri2.transform.localPosition.x - 1f);
-        this.tri2.transform.Translate(7f * num * Time.deltaTime * Vector3.left, Space.Self);
-        if ((double) Mathf.Sign(this.tri2.transform.localPosition.x - 1f) != (double) num)
+        float direction = Mathf.Sign(this.tri2.transform.localPosition.x - 1f);
+        this.tri2.transform.Translate(7f * direction * Time.deltaTime * Vector3.left, Space.Self);
+        if (Mathf.Sign(this.tri2.transform.localPosition.x - 1f) != direction)
         {
           Vector3 localPosition = this.tri2.transform.localPosition;
           localPosition.x = 1f;
@@ -48,26 +48,26 @@ public class SpeedButton : MonoBehaviour
     {
       if (!this.slowMode.gameObject.activeInHierarchy)
         return;
-      if ((double) this.tri1.transform.localPosition.x != 0.0)
+      if (this.tri1.transform.localPosition.x != 0f)
       {
-        float num = Mathf.Sign(this.tri1.transform.localPosition.x);
-        this.tri1.transform.Translate(7f * num * Time.deltaTime * Vector3.left, Space.Self);
-        if ((double) Mathf.Sign(this.tri1.transform.localPosition.x) != (double) num)
+        float direction = Mathf.Sign(this.tri1.transform.localPosition.x);
+        this.tri1.transform.Translate(7f * direction * Time.deltaTime * Vector3.left, Space.Self);
+        if (Mathf.Sign(this.tri1.transform.localPosition.x) != direction)
         {
           Vector3 localPosition = this.tri1.transform.localPosition;
           localPosition.x = 0.0f;
           this.tri1.transform.localPosition = localPosition;
         }
       }
-      if ((double) this.tri2.transform.localPosition.x == 0.0)
+      if (this.tri2.transform.localPosition.x == 0f)
         return;
-      float num1 = Mathf.Sign(this.tri2.transform.localPosition.x);
-      this.tri2.transform.Translate(7f * num1 * Time.deltaTime * Vector3.left, Space.Self);
-      if ((double) Mathf.Sign(this.tri2.transform.localPosition.x) == (double) num1)
+      float tri2Direction = Mathf.Sign(this.tri2.transform.localPosition.x);
+      this.tri2.transform.Translate(7f * tri2Direction * Time.deltaTime * Vector3.left, Space.Self);
+      if (Mathf.Sign(this.tri2.transform.localPosition.x) == tri2Direction)
         return;
-      Vector3 localPosition1 = this.tri2.transform.localPosition;
-      localPosition1.x = 0.0f;
-      this.tri2.transform.localPosition = localPosition1;
+      Vector3 tri2Position = this.tri2.transform.localPosition;
+      tri2Position.x = 0.0f;
+      this.tri2.transform.localPosition = tri2Position;
     }
   }
 }
