@@ -21,7 +21,7 @@ public class BlocksPanel : MonoBehaviour
 
   public void InitBlocksPanel()
   {
-    this.panelCollider = (Collider) this.GetComponent<BoxCollider>();
+    this.panelCollider = this.GetComponent<BoxCollider>();
     this.sDice = new JustDice<string>();
   }
 
@@ -42,7 +42,7 @@ public class BlocksPanel : MonoBehaviour
     {
       // When no block is selected and the tray is empty, a block is spawned at once so the player
       // is never left without one.
-      if (!((UnityEngine.Object) InlayGamePanel.selectedBlock == (UnityEngine.Object) null) || this.GetListCount() != 0)
+      if (InlayGamePanel.selectedBlock != null || this.GetListCount() != 0)
         return;
       this.GenerateBlockInstantly();
     }
@@ -60,22 +60,21 @@ public class BlocksPanel : MonoBehaviour
   /// </summary>
   private void GenerateNewBlock(float timeAhead)
   {
-    int forEachCol = this.sDice.GetRandomIdx();
-    string idxValue = this.sDice.GetIdxValue(forEachCol);
-    int num = 100;
-    while (idxValue.Equals(this.lastBlock))
+    int diceIdx = this.sDice.GetRandomIdx();
+    string blockName = this.sDice.GetIdxValue(diceIdx);
+    int rerolls = 100;
+    while (blockName.Equals(this.lastBlock))
     {
-      forEachCol = this.sDice.GetRandomIdx();
-      idxValue = this.sDice.GetIdxValue(forEachCol);
-      --num;
-      if (num == 0)
+      diceIdx = this.sDice.GetRandomIdx();
+      blockName = this.sDice.GetIdxValue(diceIdx);
+      --rerolls;
+      if (rerolls == 0)
         break;
     }
     // The chosen index is only committed to the dice after the reroll loop settles.
-    this.sDice.GetRollByIdx(forEachCol);
-    string key = idxValue;
-    this.lastBlock = idxValue;
-    ShapeBlock shapeBlock = UnityEngine.Object.Instantiate<ShapeBlock>(LostShapes.GetInstance().blocksDictionary[key]);
+    this.sDice.GetRollByIdx(diceIdx);
+    this.lastBlock = blockName;
+    ShapeBlock shapeBlock = UnityEngine.Object.Instantiate<ShapeBlock>(LostShapes.GetInstance().blocksDictionary[blockName]);
     shapeBlock.Initialize();
     shapeBlock.RotateRandomly();
     this.AddBlock(shapeBlock);
@@ -87,48 +86,48 @@ public class BlocksPanel : MonoBehaviour
   /// </summary>
   public void UpdateBlockList()
   {
-    ShapeBlock shapeBlock1 = (ShapeBlock) null;
-    // flag stays true only while every block so far has been pushed. A pushed chain that then
+    ShapeBlock previousBlock = null;
+    // allPushed stays true only while every block so far has been pushed. A pushed chain that then
     // crosses the right border fails the level.
-    bool flag = true;
+    bool allPushed = true;
     foreach (ShapeBlock listBlock in this.listBlocks)
     {
-      if ((double) listBlock.speedUp > 1.0)
+      if (listBlock.speedUp > 1f)
       {
         // speedUp decays back to 1 at one unit per second after a spawn boost of 2.
         listBlock.speedUp -= Time.deltaTime;
-        if ((double) listBlock.speedUp < 1.0)
+        if (listBlock.speedUp < 1f)
           listBlock.speedUp = 1f;
       }
       listBlock.transform.Translate(-listBlock.speedUp * (InlayGamePanel.speedMode == 0 ? BlocksPanel.BLOCK_SPEED_EASY : BlocksPanel.BLOCK_SPEED_FAST) * Time.deltaTime, 0.0f, 0.0f, Space.World);
-      if ((UnityEngine.Object) shapeBlock1 == (UnityEngine.Object) null)
+      if (previousBlock == null)
       {
-        float num = listBlock.transform.position.x - LostShapes.SHAPES_SCALE * listBlock.collRadius - this.leftBorder.position.x;
-        if ((double) num < 0.0)
-          listBlock.transform.Translate(-num, 0.0f, 0.0f, Space.World);
+        float leftGap = listBlock.transform.position.x - LostShapes.SHAPES_SCALE * listBlock.collRadius - this.leftBorder.position.x;
+        if (leftGap < 0f)
+          listBlock.transform.Translate(-leftGap, 0.0f, 0.0f, Space.World);
         else
-          flag = false;
+          allPushed = false;
       }
       else
       {
-        float num1 = listBlock.transform.position.x - LostShapes.SHAPES_SCALE * listBlock.collRadius;
-        float num2 = shapeBlock1.transform.position.x + LostShapes.SHAPES_SCALE * shapeBlock1.collRadius;
-        if ((double) num1 - (double) num2 < 0.0)
+        float leftEdge = listBlock.transform.position.x - LostShapes.SHAPES_SCALE * listBlock.collRadius;
+        float previousRightEdge = previousBlock.transform.position.x + LostShapes.SHAPES_SCALE * previousBlock.collRadius;
+        if (leftEdge - previousRightEdge < 0f)
         {
-          listBlock.transform.Translate(-(num1 - num2), 0.0f, 0.0f, Space.World);
-          if ((double) listBlock.transform.position.x + (double) LostShapes.SHAPES_SCALE * (double) listBlock.collRadius - (double) this.rightBorder.position.x > 0.0 && flag)
+          listBlock.transform.Translate(-(leftEdge - previousRightEdge), 0.0f, 0.0f, Space.World);
+          if (listBlock.transform.position.x + LostShapes.SHAPES_SCALE * listBlock.collRadius - this.rightBorder.position.x > 0f && allPushed)
             LostShapes.GetInstance().inlayGamePanel.LevelFailed();
         }
         else
-          flag = false;
+          allPushed = false;
       }
-      shapeBlock1 = listBlock;
+      previousBlock = listBlock;
     }
   }
 
   public void UpdatePanelInput()
   {
-    if ((UnityEngine.Object) InlayGamePanel.selectedBlock != (UnityEngine.Object) null)
+    if (InlayGamePanel.selectedBlock != null)
     {
       this.pressing = false;
     }
@@ -136,28 +135,28 @@ public class BlocksPanel : MonoBehaviour
     {
       if (!this.pressing)
       {
-        bool flag = false;
+        bool pushedThisFrame = false;
         if (Input.multiTouchEnabled)
         {
           for (int index = 0; index < Input.touchCount; ++index)
           {
             Touch touch = Input.GetTouch(index);
-            if (touch.phase == TouchPhase.Began && this.panelCollider.Raycast(Camera.main.ScreenPointToRay((Vector3) touch.position), out RaycastHit _, 1000f))
+            if (touch.phase == TouchPhase.Began && this.panelCollider.Raycast(Camera.main.ScreenPointToRay(touch.position), out RaycastHit _, 1000f))
             {
-              this.HandleButtonPress(touch.fingerId, (Vector3) touch.position);
-              flag = true;
+              this.HandleButtonPress(touch.fingerId, touch.position);
+              pushedThisFrame = true;
               break;
             }
           }
         }
-        if (!flag && Input.GetMouseButtonDown(0) && this.panelCollider.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out RaycastHit _, 1000f))
+        if (!pushedThisFrame && Input.GetMouseButtonDown(0) && this.panelCollider.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out RaycastHit _, 1000f))
           this.HandleButtonPress(-1, Input.mousePosition);
         return;
       }
       // touchId -1 means the press came from the mouse, not a touch.
       if (this.touchId != -1)
       {
-        bool flag = false;
+        bool found = false;
         for (int index = 0; index < Input.touchCount; ++index)
         {
           Touch touch = Input.GetTouch(index);
@@ -165,11 +164,11 @@ public class BlocksPanel : MonoBehaviour
           {
             if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
               break;
-            this.cursorPos = (Vector3) touch.position;
-            flag = true;
+            this.cursorPos = touch.position;
+            found = true;
           }
         }
-        if (!flag)
+        if (!found)
           this.pressing = false;
       }
       else
@@ -185,14 +184,14 @@ public class BlocksPanel : MonoBehaviour
       // which includes any leftward swipe, adds a block. So does a tap that moved less than 0.1 on
       // each axis.
       Vector3 viewportPoint = Camera.main.ScreenToViewportPoint(this.cursorPos - this.pressPos);
-      if ((double) viewportPoint.x < 0.15 && (double) Mathf.Abs(viewportPoint.x) > (double) Mathf.Abs(viewportPoint.y))
+      if (viewportPoint.x < 0.15f && Mathf.Abs(viewportPoint.x) > Mathf.Abs(viewportPoint.y))
       {
         if (this.listBlocks.Count >= LostShapes.BLOCK_ADD_LIMIT)
           return;
         this.GenerateBlockInstantly();
         Sounds.Get().PlaySound(7);
       }
-      else if ((double) Mathf.Abs(viewportPoint.x) < 0.10000000149011612 && (double) Mathf.Abs(viewportPoint.y) < 0.10000000149011612 && this.listBlocks.Count < LostShapes.BLOCK_ADD_LIMIT)
+      else if (Mathf.Abs(viewportPoint.x) < 0.1f && Mathf.Abs(viewportPoint.y) < 0.1f && this.listBlocks.Count < LostShapes.BLOCK_ADD_LIMIT)
       {
         this.GenerateBlockInstantly();
         Sounds.Get().PlaySound(7);
@@ -217,7 +216,7 @@ public class BlocksPanel : MonoBehaviour
     {
       ShapeBlock listBlock = this.listBlocks[0];
       this.listBlocks.RemoveAt(0);
-      UnityEngine.Object.Destroy((UnityEngine.Object) listBlock.gameObject);
+      UnityEngine.Object.Destroy(listBlock.gameObject);
     }
   }
 
@@ -241,7 +240,7 @@ public class BlocksPanel : MonoBehaviour
     {
       for (int index = 0; index < this.listBlocks.Count; ++index)
       {
-        if ((double) this.listBlocks[index].transform.position.x > (double) shapeBlock.transform.position.x)
+        if (this.listBlocks[index].transform.position.x > shapeBlock.transform.position.x)
         {
           this.listBlocks.Insert(index, shapeBlock);
           break;
@@ -271,22 +270,22 @@ public class BlocksPanel : MonoBehaviour
   /// A new block starts at addOrigin with a double-speed boost. If it overlaps the last block, it
   /// is pushed right to touch it.
   /// </summary>
-  public void AddBlock(ShapeBlock sBlock1)
+  public void AddBlock(ShapeBlock sBlock)
   {
-    sBlock1.transform.parent = this.transform;
-    sBlock1.UpdateScale();
-    sBlock1.speedUp = 2f;
+    sBlock.transform.parent = this.transform;
+    sBlock.UpdateScale();
+    sBlock.speedUp = 2f;
     Vector3 position = this.addOrigin.position;
     position.y = this.transform.position.y;
-    sBlock1.transform.position = position;
-    this.listBlocks.Add(sBlock1);
+    sBlock.transform.position = position;
+    this.listBlocks.Add(sBlock);
     if (this.listBlocks.Count <= 1)
       return;
-    ShapeBlock listBlock1 = this.listBlocks[this.listBlocks.Count - 2];
-    ShapeBlock listBlock2 = this.listBlocks[this.listBlocks.Count - 1];
-    float num = listBlock2.transform.position.x - LostShapes.SHAPES_SCALE * listBlock2.collRadius - (listBlock1.transform.position.x + LostShapes.SHAPES_SCALE * listBlock1.collRadius);
-    if ((double) num >= 0.0)
+    ShapeBlock previousBlock = this.listBlocks[this.listBlocks.Count - 2];
+    ShapeBlock newBlock = this.listBlocks[this.listBlocks.Count - 1];
+    float gap = newBlock.transform.position.x - LostShapes.SHAPES_SCALE * newBlock.collRadius - (previousBlock.transform.position.x + LostShapes.SHAPES_SCALE * previousBlock.collRadius);
+    if (gap >= 0f)
       return;
-    listBlock2.transform.Translate(-num, 0.0f, 0.0f, Space.World);
+    newBlock.transform.Translate(-gap, 0.0f, 0.0f, Space.World);
   }
 }
