@@ -53,7 +53,7 @@ public class ShapeFigureUtils
   {
     List<ShapePoint> list = new List<ShapePoint>();
     if (shapeDesc == null)
-      Debug.Log((object) "Shape descriptor not set");
+      Debug.Log("Shape descriptor not set");
     // A null descriptor is only logged. The loop below still dereferences it and throws.
     for (int index = 0; index < shapeDesc.elements.GetLength(0); ++index)
     {
@@ -72,7 +72,7 @@ public class ShapeFigureUtils
   {
     List<ShapePoint> list = new List<ShapePoint>();
     if (shapeDesc == null)
-      Debug.Log((object) "Shape descriptor not set");
+      Debug.Log("Shape descriptor not set");
     for (int index = 0; index < shapeDesc.frame.GetLength(0); ++index)
     {
       ShapePoint shapePoint = new ShapePoint();
@@ -94,98 +94,98 @@ public class ShapeFigureUtils
   /// </summary>
   public static string GetFrameManifest(ShapeFigure.FigureConstruct figureConstruct, List<ShapePoint> pointList)
   {
-    string empty = string.Empty;
+    string manifest = string.Empty;
     // The grid is 56x56 and offset by 28, so point coordinates must lie in [-28, 27]. Values
     // outside that range index out of bounds.
-    int num1 = 56;
-    int num2 = 28;
+    int gridSize = 56;
+    int gridOffset = 28;
     // Cells hold a point's r value, or -1 where there is no point. In the pattern tables, -2 means
     // any cell value is accepted.
-    int[,] numArray = new int[num1, num1];
-    for (int index1 = 0; index1 < num1; ++index1)
+    int[,] grid = new int[gridSize, gridSize];
+    for (int x = 0; x < gridSize; ++x)
     {
-      for (int index2 = 0; index2 < num1; ++index2)
-        numArray[index2, index1] = -1;
+      for (int y = 0; y < gridSize; ++y)
+        grid[y, x] = -1;
     }
     for (int index = 0; index < pointList.Count; ++index)
-      numArray[num2 + pointList[index].y, num2 + pointList[index].x] = pointList[index].r;
+      grid[gridOffset + pointList[index].y, gridOffset + pointList[index].x] = pointList[index].r;
     if (figureConstruct == ShapeFigure.FigureConstruct.TriDefault)
     {
       // The triangle patterns are 2 rows by 3 columns, checked against table rows 1 and 0 in that
       // order. The loop stops 3 short of the edge so that +1 and +2 stay inside the grid.
-      for (int index1 = 0; index1 < 30; ++index1)
+      for (int pattern = 0; pattern < 30; ++pattern)
       {
-        for (int index2 = 0; index2 < num1 - 3; ++index2)
+        for (int x = 0; x < gridSize - 3; ++x)
         {
-          for (int index3 = 0; index3 < num1 - 3; ++index3)
+          for (int y = 0; y < gridSize - 3; ++y)
           {
-            if ((numArray[index3, index2] == ShapeFramePatterns.TriFramePatterns[index1, 1, 0] || ShapeFramePatterns.TriFramePatterns[index1, 1, 0] == -2) && (numArray[index3, index2 + 1] == ShapeFramePatterns.TriFramePatterns[index1, 1, 1] || ShapeFramePatterns.TriFramePatterns[index1, 1, 1] == -2) && ((numArray[index3, index2 + 2] == ShapeFramePatterns.TriFramePatterns[index1, 1, 2] || ShapeFramePatterns.TriFramePatterns[index1, 1, 2] == -2) && (numArray[index3 + 1, index2] == ShapeFramePatterns.TriFramePatterns[index1, 0, 0] || ShapeFramePatterns.TriFramePatterns[index1, 0, 0] == -2) && ((numArray[index3 + 1, index2 + 1] == ShapeFramePatterns.TriFramePatterns[index1, 0, 1] || ShapeFramePatterns.TriFramePatterns[index1, 0, 1] == -2) && (numArray[index3 + 1, index2 + 2] == ShapeFramePatterns.TriFramePatterns[index1, 0, 2] || ShapeFramePatterns.TriFramePatterns[index1, 0, 2] == -2))))
-              empty = empty + " " + (object) (index2 - num2) + " " + (object) (index3 - num2) + " " + (object) index1;
+            if ((grid[y, x] == ShapeFramePatterns.TriFramePatterns[pattern, 1, 0] || ShapeFramePatterns.TriFramePatterns[pattern, 1, 0] == -2) && (grid[y, x + 1] == ShapeFramePatterns.TriFramePatterns[pattern, 1, 1] || ShapeFramePatterns.TriFramePatterns[pattern, 1, 1] == -2) && ((grid[y, x + 2] == ShapeFramePatterns.TriFramePatterns[pattern, 1, 2] || ShapeFramePatterns.TriFramePatterns[pattern, 1, 2] == -2) && (grid[y + 1, x] == ShapeFramePatterns.TriFramePatterns[pattern, 0, 0] || ShapeFramePatterns.TriFramePatterns[pattern, 0, 0] == -2) && ((grid[y + 1, x + 1] == ShapeFramePatterns.TriFramePatterns[pattern, 0, 1] || ShapeFramePatterns.TriFramePatterns[pattern, 0, 1] == -2) && (grid[y + 1, x + 2] == ShapeFramePatterns.TriFramePatterns[pattern, 0, 2] || ShapeFramePatterns.TriFramePatterns[pattern, 0, 2] == -2))))
+              manifest = manifest + " " + (x - gridOffset) + " " + (y - gridOffset) + " " + pattern;
           }
         }
       }
     }
     else if (figureConstruct == ShapeFigure.FigureConstruct.Hex)
     {
-      for (int index1 = 0; index1 < 12; ++index1)
+      for (int pattern = 0; pattern < 12; ++pattern)
       {
-        for (int index2 = 0; index2 < num1 - 3; ++index2)
+        for (int x = 0; x < gridSize - 3; ++x)
         {
-          for (int index3 = 0; index3 < num1 - 3; ++index3)
+          for (int y = 0; y < gridSize - 3; ++y)
           {
             // Hex rows alternate their offset. When the column index is even, the second column
-            // reads the next row down (index4 = 1), so the 2x2 pattern follows the staggered
+            // reads the next row down (rowShift = 1), so the 2x2 pattern follows the staggered
             // layout.
-            int index4 = index2 % 2 != 0 ? 0 : 1;
-            if ((numArray[index3, index2] == ShapeFramePatterns.HexFramePattern[index1, 1, 0] || ShapeFramePatterns.HexFramePattern[index1, 1, 0] == -2) && (numArray[index3 + index4, index2 + 1] == ShapeFramePatterns.HexFramePattern[index1, 1, 1] || ShapeFramePatterns.HexFramePattern[index1, 1, 1] == -2) && (numArray[index3 + 1, index2] == ShapeFramePatterns.HexFramePattern[index1, 0, 0] || ShapeFramePatterns.HexFramePattern[index1, 0, 0] == -2) && (numArray[index3 + 1 + index4, index2 + 1] == ShapeFramePatterns.HexFramePattern[index1, 0, 1] || ShapeFramePatterns.HexFramePattern[index1, 0, 1] == -2))
-              empty = empty + " " + (object) (index2 - num2) + " " + (object) (index3 - num2) + " " + (object) index1;
+            int rowShift = x % 2 != 0 ? 0 : 1;
+            if ((grid[y, x] == ShapeFramePatterns.HexFramePattern[pattern, 1, 0] || ShapeFramePatterns.HexFramePattern[pattern, 1, 0] == -2) && (grid[y + rowShift, x + 1] == ShapeFramePatterns.HexFramePattern[pattern, 1, 1] || ShapeFramePatterns.HexFramePattern[pattern, 1, 1] == -2) && (grid[y + 1, x] == ShapeFramePatterns.HexFramePattern[pattern, 0, 0] || ShapeFramePatterns.HexFramePattern[pattern, 0, 0] == -2) && (grid[y + 1 + rowShift, x + 1] == ShapeFramePatterns.HexFramePattern[pattern, 0, 1] || ShapeFramePatterns.HexFramePattern[pattern, 0, 1] == -2))
+              manifest = manifest + " " + (x - gridOffset) + " " + (y - gridOffset) + " " + pattern;
           }
         }
       }
     }
     else if (figureConstruct == ShapeFigure.FigureConstruct.Square)
     {
-      for (int index1 = 0; index1 < 12; ++index1)
+      for (int pattern = 0; pattern < 12; ++pattern)
       {
-        for (int index2 = 0; index2 < num1 - 3; ++index2)
+        for (int x = 0; x < gridSize - 3; ++x)
         {
-          for (int index3 = 0; index3 < num1 - 3; ++index3)
+          for (int y = 0; y < gridSize - 3; ++y)
           {
-            if ((numArray[index3, index2] == ShapeFramePatterns.SqrFramePattern[index1, 1, 0] || ShapeFramePatterns.SqrFramePattern[index1, 1, 0] == -2) && (numArray[index3, index2 + 1] == ShapeFramePatterns.SqrFramePattern[index1, 1, 1] || ShapeFramePatterns.SqrFramePattern[index1, 1, 1] == -2) && (numArray[index3 + 1, index2] == ShapeFramePatterns.SqrFramePattern[index1, 0, 0] || ShapeFramePatterns.SqrFramePattern[index1, 0, 0] == -2) && (numArray[index3 + 1, index2 + 1] == ShapeFramePatterns.SqrFramePattern[index1, 0, 1] || ShapeFramePatterns.SqrFramePattern[index1, 0, 1] == -2))
-              empty = empty + " " + (object) (index2 - num2) + " " + (object) (index3 - num2) + " " + (object) index1;
+            if ((grid[y, x] == ShapeFramePatterns.SqrFramePattern[pattern, 1, 0] || ShapeFramePatterns.SqrFramePattern[pattern, 1, 0] == -2) && (grid[y, x + 1] == ShapeFramePatterns.SqrFramePattern[pattern, 1, 1] || ShapeFramePatterns.SqrFramePattern[pattern, 1, 1] == -2) && (grid[y + 1, x] == ShapeFramePatterns.SqrFramePattern[pattern, 0, 0] || ShapeFramePatterns.SqrFramePattern[pattern, 0, 0] == -2) && (grid[y + 1, x + 1] == ShapeFramePatterns.SqrFramePattern[pattern, 0, 1] || ShapeFramePatterns.SqrFramePattern[pattern, 0, 1] == -2))
+              manifest = manifest + " " + (x - gridOffset) + " " + (y - gridOffset) + " " + pattern;
           }
         }
       }
     }
     else if (figureConstruct == ShapeFigure.FigureConstruct.Diamond)
     {
-      for (int index1 = 0; index1 < ShapeFramePatterns.GemFramePattern.GetLength(0); ++index1)
+      for (int pattern = 0; pattern < ShapeFramePatterns.GemFramePattern.GetLength(0); ++pattern)
       {
-        for (int index2 = 0; index2 < num1 - ShapeFramePatterns.GemFramePattern.GetLength(2) - 3; ++index2)
+        for (int x = 0; x < gridSize - ShapeFramePatterns.GemFramePattern.GetLength(2) - 3; ++x)
         {
-          for (int index3 = 0; index3 < num1 - ShapeFramePatterns.GemFramePattern.GetLength(1); ++index3)
+          for (int y = 0; y < gridSize - ShapeFramePatterns.GemFramePattern.GetLength(1); ++y)
           {
-            bool flag = true;
+            bool matches = true;
             // Gem rows can be shifted, and on a shifted row the pattern rows with index below 2
             // are read 3 columns further right.
-            bool rowShifted = ShapesGemOrganizer.IsRowShifted(index3);
-            for (int index4 = 0; index4 < ShapeFramePatterns.GemFramePattern.GetLength(1); ++index4)
+            bool rowShifted = ShapesGemOrganizer.IsRowShifted(y);
+            for (int row = 0; row < ShapeFramePatterns.GemFramePattern.GetLength(1); ++row)
             {
-              for (int index5 = 0; index5 < ShapeFramePatterns.GemFramePattern.GetLength(2); ++index5)
+              for (int column = 0; column < ShapeFramePatterns.GemFramePattern.GetLength(2); ++column)
               {
-                // Pattern rows are read bottom-up against grid rows top-down, so index6 reverses
-                // the row order.
-                int index6 = ShapeFramePatterns.GemFramePattern.GetLength(1) - 1 - index4;
-                if (ShapeFramePatterns.GemFramePattern[index1, index6, index5] != -2 && numArray[index3 + index4, index2 + index5 + (rowShifted && index6 < 2 ? 3 : 0)] != ShapeFramePatterns.GemFramePattern[index1, index6, index5])
-                  flag = false;
+                // Pattern rows are read bottom-up against grid rows top-down, so patternRow
+                // reverses the row order.
+                int patternRow = ShapeFramePatterns.GemFramePattern.GetLength(1) - 1 - row;
+                if (ShapeFramePatterns.GemFramePattern[pattern, patternRow, column] != -2 && grid[y + row, x + column + (rowShifted && patternRow < 2 ? 3 : 0)] != ShapeFramePatterns.GemFramePattern[pattern, patternRow, column])
+                  matches = false;
               }
             }
-            if (flag)
-              empty = empty + " " + (object) (index2 - num2) + " " + (object) (index3 - num2) + " " + (object) index1;
+            if (matches)
+              manifest = manifest + " " + (x - gridOffset) + " " + (y - gridOffset) + " " + pattern;
           }
         }
       }
     }
-    return empty;
+    return manifest;
   }
 }
