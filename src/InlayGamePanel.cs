@@ -119,8 +119,8 @@ public class InlayGamePanel : MonoBehaviour
 		for (int i = 1; i < offsetVectors.Length; i++)
 		{
 			offsetVectors[i] = new Vector3(
-			                               Mathf.Cos((2 * (i-1) + 1) * (6.2831855F / (2F * (float)count))),
-			                               Mathf.Sin((2 * (i-1) + 1) * (6.2831855F / (2F * (float)count))),
+			                               Mathf.Cos((2 * (i-1) + 1) * (6.2831855F / (2F * count))),
+			                               Mathf.Sin((2 * (i-1) + 1) * (6.2831855F / (2F * count))),
 			                               0F);
 		}
 		
@@ -198,11 +198,11 @@ public class InlayGamePanel : MonoBehaviour
         backCreator.CreateFigureMesh(shapeDesc, true);
 		
 		// Back mesh is placed one unit behind the figure with the same scale.
-		ShapePlacement(currentShape, ((MeshCreator)backCreator).gameObject, shapePanelOffset, 1F);
+		ShapePlacement(currentShape, backCreator.gameObject, shapePanelOffset, 1F);
 		
         
         currentShape.gameObject.SetActive(true);
-        ((MeshCreator)backCreator).gameObject.SetActive(true);
+        backCreator.gameObject.SetActive(true);
         
         blockPanel.SetBlockSet(ShapesOrganizer.shapeBlockSet[shapeDesc.shapeName]);
         
@@ -226,7 +226,7 @@ public class InlayGamePanel : MonoBehaviour
 			currentShape.gameObject.SetActive(false);
 			Destroy(currentShape.gameObject);
 			currentShape = null;
-			((MeshCreator)backCreator).gameObject.SetActive(false);
+			backCreator.gameObject.SetActive(false);
 			shapeDesc = null;
 		}
 		
@@ -445,7 +445,7 @@ public class InlayGamePanel : MonoBehaviour
 	{
 		if (active)
 		{
-			ShapePlacement(currentShape, ((MeshCreator)backCreator).gameObject, new Vector3(0F, 1F, 0F), 0.55F);
+			ShapePlacement(currentShape, backCreator.gameObject, new Vector3(0F, 1F, 0F), 0.55F);
 			winParticles.transform.position = currentShape.transform.position - currentShape.GetWorldOffset() + 3F * Vector3.forward;
 			
 			LostShapes.GetInstance().inlayLevelComplete.SetData(shapeDesc, currentPoints);
@@ -471,7 +471,7 @@ public class InlayGamePanel : MonoBehaviour
 	{
 		if (active)
 		{
-			ShapePlacement(currentShape, ((MeshCreator)backCreator).gameObject, new Vector3(0F, 2.4F, 0F), 0.55F);
+			ShapePlacement(currentShape, backCreator.gameObject, new Vector3(0F, 2.4F, 0F), 0.55F);
 			
 			LostShapes.GetInstance().inlayLevelFailed.ShowPanel(shapeDesc, currentPoints);
 			topPanel.Slide(LostShapes.SLIDE_DIST * Vector3.up);
@@ -603,9 +603,7 @@ public class InlayGamePanel : MonoBehaviour
 	
 	public void NextLevel(Przycisk button)
 	{
-		bool OK = ShapesOrganizer.currentOrganizer.IsLastShape(shapeDesc.shapeName);
-		
-		if (OK)
+		if (ShapesOrganizer.currentOrganizer.IsLastShape(shapeDesc.shapeName))
 		{
 			ReturnToLevels(null);
 		}

@@ -138,8 +138,8 @@ public class InlayShapeList : MonoBehaviour {
 
             // Four columns fill the screen width, and three rows share the native height after 3.5
             // units are set aside.
-            frameDimension.x = LostShapes.GetInstance().tk2dGameCamera.ScreenExtents.width / 4.0f;
-            frameDimension.y = (LostShapes.GetInstance().tk2dGameCamera.NativeScreenExtents.height - 3.5f) / 3.0f;
+            frameDimension.x = LostShapes.GetInstance().tk2dGameCamera.ScreenExtents.width / COLUMN_PER_PAGE;
+            frameDimension.y = (LostShapes.GetInstance().tk2dGameCamera.NativeScreenExtents.height - 3.5f) / ROW_PER_PAGE;
 
             // Half the screen width plus 5 units, passed to each frame's UpdateVisibility.
             xExtend = 0.5f * LostShapes.GetInstance().tk2dGameCamera.ScreenExtents.width + 5;
@@ -160,7 +160,7 @@ public class InlayShapeList : MonoBehaviour {
                 int localI = ( i % COLUMN_PER_PAGE ) + COLUMN_PER_PAGE * currentPage ;
                 int localJ = (i % FRAMES_PER_PAGE)/COLUMN_PER_PAGE;
 
-                InlayShapeFrame frame = Instantiate( ((GameObject)Resources.Load("Prefabs/ListPattern")).GetComponent<InlayShapeFrame>() ) as InlayShapeFrame ;
+                InlayShapeFrame frame = Instantiate( ((GameObject)Resources.Load("Prefabs/ListPattern")).GetComponent<InlayShapeFrame>() ) ;
                 frame.transform.parent = shapesRoot.transform;
                 frame.transform.localPosition = new Vector3( 0.5f * frameDimension.x + localI * frameDimension.x , - 0.5f * frameDimension.y - localJ * frameDimension.y , 0);
 
@@ -240,9 +240,9 @@ public class InlayShapeList : MonoBehaviour {
             offsetPos = Vector3.zero;
         } else {
             if( pageToSet < page ){
-                offsetPos.x -= 4 * frameDimension.x;
+                offsetPos.x -= COLUMN_PER_PAGE * frameDimension.x;
             } else if ( pageToSet > page ){
-                offsetPos.x += 4 * frameDimension.x;
+                offsetPos.x += COLUMN_PER_PAGE * frameDimension.x;
             }
         }
 
@@ -250,7 +250,7 @@ public class InlayShapeList : MonoBehaviour {
         
         // Places the page in the middle of the view. With frame width w, page 2 gives x = -2w - 8w
         // = -10w. The y value is half the three rows plus 1.2.
-        centerPos = new Vector3( -0.5f * ( 4 * frameDimension.x) - page  * 4 * frameDimension.x , 0.5f * ( frameDimension.y  * 3) + 1.2f, 0 );
+        centerPos = new Vector3( -0.5f * ( COLUMN_PER_PAGE * frameDimension.x) - page  * COLUMN_PER_PAGE * frameDimension.x , 0.5f * ( frameDimension.y  * ROW_PER_PAGE) + 1.2f, 0 );
         
         pageMesh.text = (page + 1).ToString();
         // dots needs at least maxPage + 1 entries, since dots[page] is indexed directly.
@@ -263,8 +263,7 @@ public class InlayShapeList : MonoBehaviour {
     }
 
     private void UpdateRootPosition(){
-        Vector3 translate = Vector3.zero;
-        translate = offsetPos;
+        Vector3 translate = offsetPos;
         // Past the first or last page the root follows the drag at half distance.
         if( page == 0 && offsetPos.x > 0 ){
             translate = 0.5f * offsetPos;

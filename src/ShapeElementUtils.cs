@@ -37,8 +37,7 @@ public class ShapeElementUtils {
 		}
 
 		// For GEM r = 2 gives 360 * 2 / 6 = 120 degrees.
-		float ra = angle * r/GetMaxRotation(shapeType);
-		return ra;
+		return angle * r/GetMaxRotation(shapeType);
 		
 	}
 

@@ -77,12 +77,12 @@ public class WorldManager : MonoBehaviour {
         }
 
         //New structure
-        tutorial1 = UnityEngine.Object.Instantiate(GetTutorialPrefab(GetConstructForStage(stage))) as GameObject;
+        tutorial1 = UnityEngine.Object.Instantiate(GetTutorialPrefab(GetConstructForStage(stage)));
         tutorial1.transform.parent = tutorialTab.transform;
         tutorial1.transform.localPosition = Vector3.zero;
         // A second copy is made because one object can have only one parent. One copy goes under
         // the tutorial tab and the other under the first-tutorial panel.
-        tutorial2 = UnityEngine.Object.Instantiate(GetTutorialPrefab(GetConstructForStage(stage))) as GameObject;
+        tutorial2 = UnityEngine.Object.Instantiate(GetTutorialPrefab(GetConstructForStage(stage)));
         tutorial2.transform.parent = tutorialFirstPanel.transform;
         tutorial2.transform.localPosition = Vector3.zero;
     }
@@ -99,7 +99,7 @@ public class WorldManager : MonoBehaviour {
         }
 
         // Change scene
-        scenery = UnityEngine.Object.Instantiate(GetSceneryPrefab(GetConstructForStage(stage))) as GameObject;
+        scenery = UnityEngine.Object.Instantiate(GetSceneryPrefab(GetConstructForStage(stage)));
         scenery.transform.parent = gameRoot.transform;
         scenery.transform.localPosition = Vector3.zero;
 
