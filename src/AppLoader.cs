@@ -184,10 +184,10 @@ public class AppLoader : MonoBehaviour {
 	public void InitBlocks(){
 		GameObject objBlocks = (GameObject) Instantiate(Resources.Load("InlayBlocks"));
 		ShapeBlock [] blocks = objBlocks.GetComponentsInChildren<ShapeBlock>(true);
-		foreach (ShapeBlock block1 in blocks) {
+		foreach (ShapeBlock block in blocks) {
 			// Blocks are keyed by object name. With duplicate names, the later block overwrites
 			// the earlier one.
-			lostShapes.blocksDictionary[block1.name] = block1 ;
+			lostShapes.blocksDictionary[block.name] = block ;
 		}
 	}
 

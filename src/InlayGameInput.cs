@@ -68,7 +68,7 @@ public class InlayGameInput
 		if (Input.touchCount > 0)
 		{
 			// poprawka do buggowania przycisków
-			bool rotateCheck = rotateTouchTrap;
+			bool wasTrapped = rotateTouchTrap;
 			// Each trap holds while a touch that began on a button stays on it, and swallows the
 			// frame so that press is not also taken as a pick or drop on the board; it clears when
 			// the touch leaves the button, ends or is cancelled.
@@ -86,10 +86,10 @@ public class InlayGameInput
 			}
 			// Checking the value from before the update also swallows the frame in which the trap
 			// releases, so a lift on the button never reaches the placement code.
-			if (rotateCheck || rotateTouchTrap)
+			if (wasTrapped || rotateTouchTrap)
 				return;
 			
-			rotateCheck = pauseTouchTrap;
+			wasTrapped = pauseTouchTrap;
 			if (Input.GetTouch(0).phase == TouchPhase.Began && gamePanel.pausePrzycisk.isPosInsideCollider(newWorldPos))
 			{
 				pauseTouchTrap = true;
@@ -102,10 +102,10 @@ public class InlayGameInput
 			{
 				pauseTouchTrap = false;
 			}
-			if (rotateCheck || pauseTouchTrap)
+			if (wasTrapped || pauseTouchTrap)
 				return;
 			
-			rotateCheck = trashTouchTrap;
+			wasTrapped = trashTouchTrap;
 			if (Input.GetTouch(0).phase == TouchPhase.Began && gamePanel.trashPrzycisk.isPosInsideCollider(newWorldPos))
 			{
 				trashTouchTrap = true;
@@ -118,7 +118,7 @@ public class InlayGameInput
 			{
 				trashTouchTrap = false;
 			}
-			if (rotateCheck || trashTouchTrap)
+			if (wasTrapped || trashTouchTrap)
 				return;
 		}
 		else

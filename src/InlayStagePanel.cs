@@ -54,9 +54,9 @@ public class InlayStagePanel : MonoBehaviour {
 		SetStageButtonBlock (true);
 	}
 	
-	public void SetStageButtonBlock( bool flag ){
+	public void SetStageButtonBlock( bool block ){
 		foreach (InlayStageButton button in stageButtons) {
-			button.przycisk.BlockButton(flag);
+			button.przycisk.BlockButton(block);
 		}
 	}
 	

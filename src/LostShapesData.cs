@@ -22,11 +22,11 @@ public class LostShapesData  {
 	{
 		for(int i = 0; i < ShapesOrganizer.currentOrganizer.GetShapeList().Length; i++)
 		{
-			string temp = ShapesOrganizer.currentOrganizer.GetShapeList()[i];
-			int maxP = ShapesOrganizer.GetMaxPoints(temp);
+			string shapeName = ShapesOrganizer.currentOrganizer.GetShapeList()[i];
+			int maxP = ShapesOrganizer.GetMaxPoints(shapeName);
 			// The score is rounded down to tens, then 30 to 60 is taken off, because the int Range
 			// excludes 7. For example, a max of 157 gives 150 minus 30 to 60, which is 90 to 120.
-			PlayerPrefs.SetInt(temp+"_points", ((maxP / 10)*10) - (UnityEngine.Random.Range(3,7) * 10));
+			PlayerPrefs.SetInt(shapeName+"_points", ((maxP / 10)*10) - (UnityEngine.Random.Range(3,7) * 10));
 		}
 	}
 
@@ -111,12 +111,12 @@ public class LostShapesData  {
 	public static int GetListPoints(LostShapes.LostShapeStage stage)
 	{
 		ShapesOrganizer org = WorldManager.GetOrganizerForStage((int)stage);
-		int diamondInfo = 0;		
+		int listPoints = 0;		
 		for(int i = 0; i < org.GetShapeList().Length; i++) 
 		{
-			diamondInfo += GetPoints(org.GetShapeList()[i]);
+			listPoints += GetPoints(org.GetShapeList()[i]);
 		}
-		return diamondInfo;
+		return listPoints;
 	}
 
 	/// <summary>

@@ -3,14 +3,14 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Builds one mesh from two vertex groups: cell triangles in vertexList1 followed by border quads
-/// in vertexList2. UV arrays are laid out in the same order, so both lists must stay index-aligned
-/// with the mesh vertices.
+/// Builds one mesh from two vertex groups: cell triangles in backVertexList followed by border
+/// quads in borderVertexList. UV arrays are laid out in the same order, so both lists must stay
+/// index-aligned with the mesh vertices.
 /// </summary>
 public class MeshCreator : MonoBehaviour
 {
-    private List<Vector3> vertexList1 = new List<Vector3>();
-    private List<Vector3> vertexList2 = new List<Vector3>();
+    private List<Vector3> backVertexList = new List<Vector3>();
+    private List<Vector3> borderVertexList = new List<Vector3>();
 
 
     public void setMaterial(Material material)
@@ -22,7 +22,7 @@ public class MeshCreator : MonoBehaviour
     {
         Vector3 min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
         Vector3 max = new Vector3(float.MinValue, float.MinValue, float.MinValue);
-        foreach (Vector3 v in vertexList1)
+        foreach (Vector3 v in backVertexList)
         {
             min.x = Mathf.Min(min.x, v.x);
             max.x = Mathf.Max(max.x, v.x);
@@ -50,7 +50,7 @@ public class MeshCreator : MonoBehaviour
 
     public void CreateFigureMesh(ShapeDescriptor shapeDesc, bool gameFrame)
     {
-        vertexList1.Clear();
+        backVertexList.Clear();
         List<ShapePoint> pointList = ShapeFigureUtils.GetElementList(shapeDesc);
         // The 5% enlargement of each cell about its own centre makes neighbouring cells overlap
         // slightly.
@@ -62,69 +62,69 @@ public class MeshCreator : MonoBehaviour
             // out of view. A construct not listed here adds no vertices.
             if (shapeDesc.figureConstruct == ShapeFigure.FigureConstruct.TriDefault)
             {
-                vertexList1.Add(GetVertexPos(pointList[i], 2, scale));
-                vertexList1.Add(GetVertexPos(pointList[i], 1, scale));
-                vertexList1.Add(GetVertexPos(pointList[i], 0, scale));
+                backVertexList.Add(GetVertexPos(pointList[i], 2, scale));
+                backVertexList.Add(GetVertexPos(pointList[i], 1, scale));
+                backVertexList.Add(GetVertexPos(pointList[i], 0, scale));
             }
             else if (shapeDesc.figureConstruct == ShapeFigure.FigureConstruct.Hex)
             {
-                vertexList1.Add(GetVertexPos(pointList[i], 2, scale));
-                vertexList1.Add(GetVertexPos(pointList[i], 1, scale));
-                vertexList1.Add(GetVertexPos(pointList[i], 0, scale));
-                vertexList1.Add(GetVertexPos(pointList[i], 3, scale));
-                vertexList1.Add(GetVertexPos(pointList[i], 2, scale));
-                vertexList1.Add(GetVertexPos(pointList[i], 0, scale));
-                vertexList1.Add(GetVertexPos(pointList[i], 4, scale));
-                vertexList1.Add(GetVertexPos(pointList[i], 3, scale));
-                vertexList1.Add(GetVertexPos(pointList[i], 0, scale));
-                vertexList1.Add(GetVertexPos(pointList[i], 5, scale));
-                vertexList1.Add(GetVertexPos(pointList[i], 4, scale));
-                vertexList1.Add(GetVertexPos(pointList[i], 0, scale));
+                backVertexList.Add(GetVertexPos(pointList[i], 2, scale));
+                backVertexList.Add(GetVertexPos(pointList[i], 1, scale));
+                backVertexList.Add(GetVertexPos(pointList[i], 0, scale));
+                backVertexList.Add(GetVertexPos(pointList[i], 3, scale));
+                backVertexList.Add(GetVertexPos(pointList[i], 2, scale));
+                backVertexList.Add(GetVertexPos(pointList[i], 0, scale));
+                backVertexList.Add(GetVertexPos(pointList[i], 4, scale));
+                backVertexList.Add(GetVertexPos(pointList[i], 3, scale));
+                backVertexList.Add(GetVertexPos(pointList[i], 0, scale));
+                backVertexList.Add(GetVertexPos(pointList[i], 5, scale));
+                backVertexList.Add(GetVertexPos(pointList[i], 4, scale));
+                backVertexList.Add(GetVertexPos(pointList[i], 0, scale));
             }
             else if (shapeDesc.figureConstruct == ShapeFigure.FigureConstruct.Square)
             {
-                vertexList1.Add(GetVertexPos(pointList[i], 2, scale));
-                vertexList1.Add(GetVertexPos(pointList[i], 1, scale));
-                vertexList1.Add(GetVertexPos(pointList[i], 0, scale));
-                vertexList1.Add(GetVertexPos(pointList[i], 3, scale));
-                vertexList1.Add(GetVertexPos(pointList[i], 2, scale));
-                vertexList1.Add(GetVertexPos(pointList[i], 0, scale));
+                backVertexList.Add(GetVertexPos(pointList[i], 2, scale));
+                backVertexList.Add(GetVertexPos(pointList[i], 1, scale));
+                backVertexList.Add(GetVertexPos(pointList[i], 0, scale));
+                backVertexList.Add(GetVertexPos(pointList[i], 3, scale));
+                backVertexList.Add(GetVertexPos(pointList[i], 2, scale));
+                backVertexList.Add(GetVertexPos(pointList[i], 0, scale));
             }
             else if (shapeDesc.figureConstruct == ShapeFigure.FigureConstruct.Diamond)
             {
-                vertexList1.Add(GetVertexPos(pointList[i], 2, scale));
-                vertexList1.Add(GetVertexPos(pointList[i], 1, scale));
-                vertexList1.Add(GetVertexPos(pointList[i], 0, scale));
-                vertexList1.Add(GetVertexPos(pointList[i], 3, scale));
-                vertexList1.Add(GetVertexPos(pointList[i], 2, scale));
-                vertexList1.Add(GetVertexPos(pointList[i], 0, scale));
+                backVertexList.Add(GetVertexPos(pointList[i], 2, scale));
+                backVertexList.Add(GetVertexPos(pointList[i], 1, scale));
+                backVertexList.Add(GetVertexPos(pointList[i], 0, scale));
+                backVertexList.Add(GetVertexPos(pointList[i], 3, scale));
+                backVertexList.Add(GetVertexPos(pointList[i], 2, scale));
+                backVertexList.Add(GetVertexPos(pointList[i], 0, scale));
             }
         }
 
         List<ShapePoint> frameList = ShapeFigureUtils.GetFrameList(shapeDesc);
         float frameScale = ShapeFramePatterns.GetFrameScale(shapeDesc.figureConstruct);
         float frameAspect = ShapeFramePatterns.GetFrameAspect(shapeDesc.figureConstruct);
-        vertexList2.Clear();
+        borderVertexList.Clear();
         for (int i = 0; i < frameList.Count; i++)
         {
             // Border quads are only emitted for r below 100; GetBorderUv skips the same points.
             if (frameList[i].r < 100)
             {
                 Vector2 offset = ShapeFramePatterns.GetOffset(shapeDesc.figureConstruct);
-                vertexList2.Add(frameList[i].position + offset + frameScale * new Vector2(frameAspect * -1, -1));
-                vertexList2.Add(frameList[i].position + offset + frameScale * new Vector2(frameAspect * -1, 1));
-                vertexList2.Add(frameList[i].position + offset + frameScale * new Vector2(frameAspect * 1, 1));
-                vertexList2.Add(frameList[i].position + offset + frameScale * new Vector2(frameAspect * -1, -1));
-                vertexList2.Add(frameList[i].position + offset + frameScale * new Vector2(frameAspect * 1, 1));
-                vertexList2.Add(frameList[i].position + offset + frameScale * new Vector2(frameAspect * 1, -1));
+                borderVertexList.Add(frameList[i].position + offset + frameScale * new Vector2(frameAspect * -1, -1));
+                borderVertexList.Add(frameList[i].position + offset + frameScale * new Vector2(frameAspect * -1, 1));
+                borderVertexList.Add(frameList[i].position + offset + frameScale * new Vector2(frameAspect * 1, 1));
+                borderVertexList.Add(frameList[i].position + offset + frameScale * new Vector2(frameAspect * -1, -1));
+                borderVertexList.Add(frameList[i].position + offset + frameScale * new Vector2(frameAspect * 1, 1));
+                borderVertexList.Add(frameList[i].position + offset + frameScale * new Vector2(frameAspect * 1, -1));
             }
         }
 
-        for (int i = 0; i < vertexList2.Count; i++)
+        for (int i = 0; i < borderVertexList.Count; i++)
         {
             // This moves the border quads 0.1 units toward -z, in front of the cell faces for a
             // camera looking down +z.
-            vertexList2[i] += 0.1f * Vector3.back;
+            borderVertexList[i] += 0.1f * Vector3.back;
         }
 
         int backColor;
@@ -137,13 +137,13 @@ public class MeshCreator : MonoBehaviour
         {
             backColor = LostShapesData.GetBackColor(shapeDesc);
         }
-        List<Vector2> backUvs = MeshCreator.GetBackUv(shapeDesc.figureConstruct, vertexList1, backColor);
+        List<Vector2> backUvs = MeshCreator.GetBackUv(shapeDesc.figureConstruct, backVertexList, backColor);
         List<Vector2> borderUvs = MeshCreator.GetBorderUv(shapeDesc.figureConstruct, frameList);
 
         List<Vector3> vertexList = new List<Vector3>();
         List<Vector2> uvList = new List<Vector2>();
-        vertexList.AddRange(vertexList1);
-        vertexList.AddRange(vertexList2);
+        vertexList.AddRange(backVertexList);
+        vertexList.AddRange(borderVertexList);
         uvList.AddRange(backUvs);
         uvList.AddRange(borderUvs);
         CreateMesh(vertexList, uvList);
@@ -151,10 +151,10 @@ public class MeshCreator : MonoBehaviour
 
     public void UpdateBackUvs(ShapeDescriptor shapeDesc)
     {
-        // This assumes vertexList1 still holds the vertices from the last CreateFigureMesh call.
-        // The back UVs occupy the first vertexList1.Count slots of the mesh UV array, so only that
-        // prefix is overwritten and the border UVs are kept.
-        List<Vector2> backUvs = MeshCreator.GetBackUv(shapeDesc.figureConstruct, vertexList1, LostShapesData.GetBackColor(shapeDesc));
+        // This assumes backVertexList still holds the vertices from the last CreateFigureMesh call.
+        // The back UVs occupy the first backVertexList.Count slots of the mesh UV array, so only
+        // that prefix is overwritten and the border UVs are kept.
+        List<Vector2> backUvs = MeshCreator.GetBackUv(shapeDesc.figureConstruct, backVertexList, LostShapesData.GetBackColor(shapeDesc));
         Vector2[] uvArray = GetComponent<MeshFilter>().mesh.uv;
         for (int i = 0; i < backUvs.Count; i++)
         {

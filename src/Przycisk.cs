@@ -97,10 +97,10 @@ public class Przycisk : MonoBehaviour
 				ButtonUpEvent = null;
 		}
 
-		/// <param name="flag">If set to <c>true</c> flag.</param>
-		public void BlockButton(bool flag) {
+		/// <param name="block">If set to <c>true</c> block.</param>
+		public void BlockButton(bool block) {
 			
-			if(flag) {				
+			if(block) {				
 				buttonDisabled = true;
 				if(sprite != null) {
 					sprite.color = new Color(0.5f, 0.5f, 0.5f, 1.0f);

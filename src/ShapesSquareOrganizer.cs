@@ -23,9 +23,9 @@ public class ShapesSquareOrganizer : ShapesOrganizer
 
     public override void Customize()
     {
-        // Sizes indexed in step with renumeratedShapes: originShapes[k] is the element count of
+        // Sizes indexed in step with renumeratedShapes: elementCounts[k] is the element count of
         // shape renumeratedShapes[k]. The sort below depends on the two arrays staying paired.
-        int[] originShapes = new int[SHAPES_COUNT];
+        int[] elementCounts = new int[SHAPES_COUNT];
         int counter;
         int[] renumeratedShapes = new int[SHAPES_COUNT];
 
@@ -39,14 +39,14 @@ public class ShapesSquareOrganizer : ShapesOrganizer
             {
                 renumeratedShapes[counter] = i;
                 string shapeName = GetShapeName(i);
-                originShapes[counter] = ShapesOrganizer.GetShapeDescriptor(shapeName).elementCount;
+                elementCounts[counter] = ShapesOrganizer.GetShapeDescriptor(shapeName).elementCount;
                 counter++;
             }
         }
 
         // Orders the shape ids by their element counts, so smaller shapes come earlier in the
         // list.
-        renumeratedShapes = InlayUtils.sortListByPoints(renumeratedShapes, originShapes);
+        renumeratedShapes = InlayUtils.sortListByPoints(renumeratedShapes, elementCounts);
 
         // Runs after the sort so that shape 13 stays at index 0. Whatever shape the sort put at
         // index 0 moves to shape 13's old slot.
