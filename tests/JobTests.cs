@@ -1,4 +1,4 @@
-// The jobs of JOBS.md, one test each, played through the host as a player plays them.
+// The game's jobs, one test each, played through the host as a player plays them.
 using System;
 using System.Collections.Generic;
 using System.IO;
